@@ -320,7 +320,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileBackingUpTheControlStationSoftware,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(ex)),
                     ex);
             }
@@ -368,7 +367,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileQuickBackingUpTheControlStationSoftware,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(ex)),
                     ex);
             }
@@ -404,7 +402,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileRestoringTheControlStationSoftware,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(exception)),
                     exception);
             }
@@ -487,7 +484,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileStartingTheSystemManagerServiceOnTheControlStation,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(exception)),
                     exception);
             }
@@ -531,7 +527,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileStoppingTheSystemManagerServiceOnTheControlStation,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(exception)),
                     exception);
             }
@@ -643,7 +638,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileRetrievingTheFilesFromTheControlStation,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(exception)),
                     exception);
             }
@@ -668,7 +662,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileSendingTheFilesToTheControlStation,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(exception)),
                     exception);
             }
@@ -692,7 +685,6 @@ namespace ControlStationManagement
                     string.Format(
                         CultureInfo.CurrentCulture,
                         Untranslated.AnErrorOccurredWhileErasingTheFilesOnTheControlStation,
-                        ImpersonationUserName,
                         ExceptionHelper.GetFullExceptionMessage(exception)),
                     exception);
             }

@@ -68,8 +68,13 @@ namespace ControlStationManagement
       // Loading the documents and retrieving the version node
       var xmlDocument = new XmlDocument();
       // The file is read twice over the share, once for the existence check and once here, so it
-      // can vanish in between and make Load throw.
-      xmlDocument.Load(GetFullFileName(controlStationPath));
+      // can vanish in between and make OpenRead throw. It is read through a stream: given the name,
+      // XmlDocument takes the share path for a URI, and Mono then drops the machine name from it.
+      using (var stream = File.OpenRead(GetFullFileName(controlStationPath)))
+      {
+        xmlDocument.Load(stream);
+      }
+
       // Only the first matching version element is used; a file without one makes versions[0]
       // fail, and a missing child element makes InnerText fail on null.
       var versions = xmlDocument.DocumentElement.SelectNodes("/SystemInformation/version");
