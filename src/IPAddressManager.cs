@@ -60,9 +60,10 @@ namespace ControlStationManagement
                 "netsh",
                 "interface ip set address name=\"Local Area Connection\" static " + newIPAddress + " 255.255.255.0");
 
-            for (int second = 0; !Answers(newIPAddress); second++)
+            DateTime deadline = DateTime.UtcNow.AddSeconds(TimeOutSeconds);
+            while (!Answers(newIPAddress))
             {
-                if (second == TimeOutSeconds)
+                if (DateTime.UtcNow > deadline)
                 {
                     throw new ControlStationManagementException(
                         string.Format(CultureInfo.CurrentCulture, Untranslated.TheNewIPAddressWasNotFoundAfterSeconds, TimeOutSeconds));

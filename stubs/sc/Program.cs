@@ -33,8 +33,7 @@ internal static class Program
             File.Delete(running);
         }
 
-        Console.WriteLine("SERVICE_NAME: " + args[2]);
-        Console.WriteLine("        STATE              : " + (File.Exists(running) ? "4  RUNNING" : "1  STOPPED"));
+        Console.WriteLine("STATE : " + (File.Exists(running) ? "4 RUNNING" : "1 STOPPED"));
         return 0;
     }
 }
