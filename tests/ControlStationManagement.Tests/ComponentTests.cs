@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text;
 
 using QuaretoClassLibrary.IO.Directory;
@@ -68,8 +67,8 @@ namespace ControlStationManagement.Tests
             manager.Compress(source, "*.xml", Path.Combine(target, "files.zip"));
             manager.Decompress(Path.Combine(target, "files.zip"), target);
 
-            Assert.Equal(new[] { "/c.txt" }, Listing(source).Select(entry => entry.Replace('\\', '/')));
-            Assert.Equal(new[] { "/a.xml", "/b.xml" }, Listing(target).Select(entry => entry.Replace('\\', '/')));
+            Assert.Equal(new[] { Path.DirectorySeparatorChar + "c.txt" }, Listing(source));
+            Assert.Equal(new[] { Path.DirectorySeparatorChar + "a.xml", Path.DirectorySeparatorChar + "b.xml" }, Listing(target));
             Assert.Equal("b", File.ReadAllText(Path.Combine(target, "b.xml")));
         }
 
