@@ -157,8 +157,8 @@ namespace ControlStationManagement
 
             // Retrieve the files from both directories
             Dictionary<string, Version> firstFileList = GetFilesWithFileVersion(new DirectoryInfo(firstDirectory));
-            // Keys are bare file names across all subdirectories; two files with the same name in
-            // one tree make Dictionary.Add throw.
+            // Keys are bare file names across all subdirectories; of two files with the same name in
+            // one tree, the last one found is compared.
             Dictionary<string, Version> secondFileList = GetFilesWithFileVersion(new DirectoryInfo(secondDirectory));
 
             // Perform the validation
@@ -243,8 +243,8 @@ namespace ControlStationManagement
             var result = new Dictionary<string, Version>();
             foreach (FileInfo fileInfo in GetFilesWithMultipleSearchPatterns(source, "*.exe", "*.dll"))
             {
-                // Add throws on a duplicate file name found in different subfolders.
-                result.Add(fileInfo.Name, GetFileVersion(fileInfo));
+                // A file name found in different subfolders keeps the version of the last one found.
+                result[fileInfo.Name] = GetFileVersion(fileInfo);
             }
 
             return result;

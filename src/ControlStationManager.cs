@@ -270,8 +270,8 @@ namespace ControlStationManagement
             // construct a new backupdirectoy
             var backupDirectory = new BackupDirectory(targetDirectory);
 
-            // Any failure rolls the backup directory back and is rethrown wrapped; the station may
-            // then remain stopped because Start is not reached.
+            // Any failure rolls the backup directory back and is rethrown wrapped; a station stopped
+            // for the copy is started again first.
             try
             {
                 string dataBackupPath;
@@ -288,15 +288,20 @@ namespace ControlStationManagement
                     // stop the controlstation to unlock the files for copy
                     this.systemManangerAgent.Stop(this.controlStationPath);
 
-                    // backup the eventlogs from the controlstation
-                    this.eventLogManager.Backup(this.controlStationPath);
+                    try
+                    {
+                        // backup the eventlogs from the controlstation
+                        this.eventLogManager.Backup(this.controlStationPath);
 
-                    // retrieve data from controlstation
-                    this.RetrieveFilesFromControlStation(dataBackupPath);
-
-                    // The service is restarted only after both event logs and files are copied, so
-                    // no file is locked or changing during the copy.
-                    this.systemManangerAgent.Start(this.controlStationPath);
+                        // retrieve data from controlstation
+                        this.RetrieveFilesFromControlStation(dataBackupPath);
+                    }
+                    finally
+                    {
+                        // The service is restarted only after both event logs and files are copied,
+                        // so no file is locked or changing during the copy; a failed copy restarts it too.
+                        this.systemManangerAgent.Start(this.controlStationPath);
+                    }
 
                     // Commit is the last step, so a backup is only kept once every step has
                     // succeeded.
@@ -433,15 +438,15 @@ namespace ControlStationManagement
             }
         }
 
-        private string buildServiceArguments(string cmd, string args, string userName, string passWord)
+        private string buildServiceArguments(string cmd, string args, string userName)
         {
             // Embedded double quotes in args are escaped so the whole value stays one quoted
             // argument; for example args a"b becomes ARGS="a\"b".
             string retVal = "CMD=" + cmd + " ARGS=\"" + args.Replace("\"", "\\\"") + "\" BUILDIN_CMD=1";
-            // Credentials are appended only for a non-empty user name; a null user name also
-            // passes this test.
+            // The user name is appended only when it is not empty; a null user name also passes
+            // this test. Its password goes over standard input, which no process listing shows.
             if (userName != "")
-                retVal += " ADMIN_USER=" + userName + " ADMIN_PW=" + passWord;
+                retVal += " ADMIN_USER=" + userName;
             return retVal;
         }
 
@@ -461,10 +466,13 @@ namespace ControlStationManagement
                     {
                         mylog.InfoFormat("W10 StartControlStation: user [{0}]",WindowsIdentity.GetCurrent().Name);
                         hln_process.StartInfo.FileName = Path.Combine(BaseStationStorageLocations.T40InstallationFolder.FullName, "ProcessRunner.exe");
-                        hln_process.StartInfo.Arguments = buildServiceArguments("START_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName, ImpersonationPassword);
+                        hln_process.StartInfo.Arguments = buildServiceArguments("START_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName);
                         hln_process.StartInfo.CreateNoWindow = true;
                         hln_process.StartInfo.UseShellExecute = false;
+                        hln_process.StartInfo.RedirectStandardInput = true;
                         hln_process.Start();
+                        hln_process.StandardInput.WriteLine(ImpersonationPassword);
+                        hln_process.StandardInput.Close();
                         // The call blocks until ProcessRunner exits; its exit code is not checked,
                         // so a failed start is not reported.
                         hln_process.WaitForExit();
@@ -504,10 +512,13 @@ namespace ControlStationManagement
                         mylog.InfoFormat("W10 StopControlStation: user [{0}]", WindowsIdentity.GetCurrent().Name);
                         hln_process.StartInfo.FileName = Path.Combine(BaseStationStorageLocations.T40InstallationFolder.FullName, "ProcessRunner.exe");
                         mylog.InfoFormat("W10 StopControlStation: file name [{0}]", hln_process.StartInfo.FileName);
-                        hln_process.StartInfo.Arguments = buildServiceArguments("STOP_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName, ImpersonationPassword);
+                        hln_process.StartInfo.Arguments = buildServiceArguments("STOP_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName);
                         hln_process.StartInfo.CreateNoWindow = true;
                         hln_process.StartInfo.UseShellExecute = false;
+                        hln_process.StartInfo.RedirectStandardInput = true;
                         hln_process.Start();
+                        hln_process.StandardInput.WriteLine(ImpersonationPassword);
+                        hln_process.StandardInput.Close();
                         // As for start, the exit code of ProcessRunner is not checked here.
                         hln_process.WaitForExit();
                     }

@@ -141,7 +141,12 @@ namespace ControlStationManagement
             if (win32ErrorCode == 0x6E4)
             {
                 // This error code means the log exists but is corrupt; it is skipped silently so
-                // the remaining logs can still be backed up.
+                // the remaining logs can still be backed up. A handle that was opened is closed first.
+                if (eventLogHandle != IntPtr.Zero)
+                {
+                    UnsafeNativeMethods.CloseEventLog(eventLogHandle);
+                }
+
                 return;
             }
 

@@ -107,11 +107,9 @@ namespace ControlStationManagement
         throw new ArgumentException(Untranslated.InvalidDecompressionArgument, "directory");
       }
 
-      // Deletion looks for the zip's bare file name inside the target directory, not at its
-      // original location; e.g. C:\In\A.zip into C:\Out removes C:\Out\A.zip if present and leaves
-      // C:\In\A.zip untouched.
+      // The zip is deleted at its own location, which need not be the target directory.
       zipLibWrapper.Decompress(zipFileName, directory);
-      directoryHelper.DeleteFiles(directory, Path.GetFileName(zipFileName));
+      directoryHelper.DeleteFiles(Path.GetDirectoryName(Path.GetFullPath(zipFileName)), Path.GetFileName(zipFileName));
     }
     #endregion Public members
   }

@@ -1,7 +1,7 @@
 // Stand-in for the base station's ProcessRunner.exe: it starts or stops the service X of a stand-in
 // station \\NAME, the folder of that name in the working directory, where X runs while \\NAME/X.running
 // exists. Usage: ProcessRunner CMD=START_SERVICE|STOP_SERVICE ARGS="SERVICE_NAME=X SERVICE_ADDRESS=\\NAME"
-// BUILDIN_CMD=1 [ADMIN_USER=.. ADMIN_PW=..]
+// BUILDIN_CMD=1 [ADMIN_USER=..], with ADMIN_USER's password as the first line of standard input.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +17,13 @@ internal static class Program
         if ((command != "START_SERVICE" && command != "STOP_SERVICE") || !options.TryGetValue("ARGS", out arguments))
         {
             Console.WriteLine("Unknown command: " + string.Join(" ", args));
+            return 1;
+        }
+
+        // A password is taken from standard input only, where no process listing shows it.
+        if (options.ContainsKey("ADMIN_PW") || (options.ContainsKey("ADMIN_USER") && Console.In.ReadLine() == null))
+        {
+            Console.WriteLine("The password of ADMIN_USER is read from standard input, and only there.");
             return 1;
         }
 

@@ -32,6 +32,8 @@ namespace ControlStationManagement.Tests
             File.Copy("log4net.dll", Path.Combine(modules, "Module.dll"));
             File.Copy("ICSharpCode.SharpZipLib.dll", Path.Combine(backup, "Software", "Module.dll"));
             File.Copy("log4net.dll", Path.Combine(backup, "Software", "Unknown.dll"));
+            Directory.CreateDirectory(Path.Combine(backup, "Data"));
+            File.Copy("ICSharpCode.SharpZipLib.dll", Path.Combine(backup, "Data", "Module.dll"));
             var conflicts = new StringBuilder();
 
             Assert.False(BackupValidator.VersionValidation(modules, backup, conflicts));

@@ -49,6 +49,7 @@ namespace ControlStationManagement.Tests
             var exception = Assert.Throws<ControlStationManagementException>(() => manager.Backup(backup));
 
             Assert.Contains(exception.InnerException.Message, exception.Message);
+            Assert.True(Runs(station));
             Assert.Equal(new[] { Path.DirectorySeparatorChar + "earlier.txt" }, Listing(backup));
             Assert.Single(Directory.GetDirectories(".", "earlierbackup*"));
             Assert.Throws<ControlStationManagementException>(() => manager.Backup(string.Empty));
