@@ -59,7 +59,7 @@ namespace ControlStationManagement
         /// <summary>
         /// The system manager agent.
         /// </summary>
-        private ISystemManagerAgent systemManangerAgent;
+        private ISystemManagerAgent systemManagerAgent;
 
         /// <summary>
         /// The file manager.
@@ -74,7 +74,7 @@ namespace ControlStationManagement
         private readonly ILog mylog = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private DirectoryHelper directoryHelper;
-        private Interface.PowerManagement xmpPowerManagement;
+        private Interface.PowerManagement xpePowerManagement;
         private Interface.PowerManagement wes7PowerManagement;
 
         #endregion
@@ -107,8 +107,8 @@ namespace ControlStationManagement
         /// <param name="eventLogManager">
         /// The event log manager.
         /// </param>
-        /// <param name="systemManangerAgent">
-        /// The system manger agent.
+        /// <param name="systemManagerAgent">
+        /// The system manager agent.
         /// </param>
         /// <param name="fileManager">
         /// The file manager.
@@ -117,7 +117,7 @@ namespace ControlStationManagement
         /// <param name="systemInformationManager">The system information manager.</param>
         public ControlStationManager(
             IEventLogManager eventLogManager,
-            ISystemManagerAgent systemManangerAgent,
+            ISystemManagerAgent systemManagerAgent,
             IFileManager fileManager,
             IIPAddressManager iPAddressManager,
             ISystemInformationManager systemInformationManager)
@@ -126,7 +126,7 @@ namespace ControlStationManagement
             // management objects stay null, so Backup, QuickBackup, Shutdown and Restart cannot be
             // used on an instance built this way.
             this.eventLogManager = eventLogManager;
-            this.systemManangerAgent = systemManangerAgent;
+            this.systemManagerAgent = systemManagerAgent;
             this.fileManager = fileManager;
             this.iPAddressManager = iPAddressManager;
             this.systemInformationManager = systemInformationManager;
@@ -135,7 +135,7 @@ namespace ControlStationManagement
         private void Initialize()
         {
             this.eventLogManager = new EventLogManager();
-            this.systemManangerAgent = new SystemManagerAgent();
+            this.systemManagerAgent = new SystemManagerAgent();
             this.directoryHelper = new DirectoryHelper();
             // The file manager receives the already normalised path, so ControlStationPath must be
             // set before Initialize is called.
@@ -144,7 +144,7 @@ namespace ControlStationManagement
             this.systemInformationManager = new SystemInformationManager();
             // Both power managers are created up front; GetIrsType decides later which one is
             // used.
-            xmpPowerManagement = new XpePowerManagement(controlStationPath);
+            xpePowerManagement = new XpePowerManagement(controlStationPath);
             wes7PowerManagement = new Wes7PowerManagement(controlStationPath);
         }
 
@@ -286,7 +286,7 @@ namespace ControlStationManagement
                     directoryHelper.DeleteDirectoryContents(dataBackupPath);
 
                     // stop the controlstation to unlock the files for copy
-                    this.systemManangerAgent.Stop(this.controlStationPath);
+                    this.systemManagerAgent.Stop(this.controlStationPath);
 
                     try
                     {
@@ -300,7 +300,7 @@ namespace ControlStationManagement
                     {
                         // The service is restarted only after both event logs and files are copied,
                         // so no file is locked or changing during the copy; a failed copy restarts it too.
-                        this.systemManangerAgent.Start(this.controlStationPath);
+                        this.systemManagerAgent.Start(this.controlStationPath);
                     }
 
                     // Commit is the last step, so a backup is only kept once every step has
@@ -390,7 +390,7 @@ namespace ControlStationManagement
                 using (new Impersonation(ImpersonationUserName, ImpersonationPassword))
                 {
                     // stop the controlstation to unlock the files for copy
-                    this.systemManangerAgent.Stop(this.controlStationPath);
+                    this.systemManagerAgent.Stop(this.controlStationPath);
 
                     // Both shares are erased before sending, so the station ends with only the
                     // files from the source directory.
@@ -398,7 +398,7 @@ namespace ControlStationManagement
 
                     this.SendFilesToControlStation(sourceDirectory);
 
-                    this.systemManangerAgent.Start(this.controlStationPath);
+                    this.systemManagerAgent.Start(this.controlStationPath);
                 }
             }
             catch (Exception exception)
@@ -462,27 +462,27 @@ namespace ControlStationManagement
                 // agent under impersonation instead.
                 if (os.Version.Major > 6 || (os.Version.Major == 6 && os.Version.Minor >= 2))
                 {
-                    using (Diagnostics.Process hln_process = new Diagnostics.Process())
+                    using (Diagnostics.Process process = new Diagnostics.Process())
                     {
                         mylog.InfoFormat("W10 StartControlStation: user [{0}]",WindowsIdentity.GetCurrent().Name);
-                        hln_process.StartInfo.FileName = Path.Combine(BaseStationStorageLocations.T40InstallationFolder.FullName, "ProcessRunner.exe");
-                        hln_process.StartInfo.Arguments = buildServiceArguments("START_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName);
-                        hln_process.StartInfo.CreateNoWindow = true;
-                        hln_process.StartInfo.UseShellExecute = false;
-                        hln_process.StartInfo.RedirectStandardInput = true;
-                        hln_process.Start();
-                        hln_process.StandardInput.WriteLine(ImpersonationPassword);
-                        hln_process.StandardInput.Close();
+                        process.StartInfo.FileName = Path.Combine(BaseStationStorageLocations.T40InstallationFolder.FullName, "ProcessRunner.exe");
+                        process.StartInfo.Arguments = buildServiceArguments("START_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName);
+                        process.StartInfo.CreateNoWindow = true;
+                        process.StartInfo.UseShellExecute = false;
+                        process.StartInfo.RedirectStandardInput = true;
+                        process.Start();
+                        process.StandardInput.WriteLine(ImpersonationPassword);
+                        process.StandardInput.Close();
                         // The call blocks until ProcessRunner exits; its exit code is not checked,
                         // so a failed start is not reported.
-                        hln_process.WaitForExit();
+                        process.WaitForExit();
                     }
                 }
                 else
                 {
                     using(new Impersonation(ImpersonationUserName, ImpersonationPassword))
                     {
-                        this.systemManangerAgent.Start(this.controlStationPath);
+                        this.systemManagerAgent.Start(this.controlStationPath);
                     }
                 }
             }
@@ -507,20 +507,20 @@ namespace ControlStationManagement
                 OperatingSystem os = Environment.OSVersion;
                 if (os.Version.Major > 6 || (os.Version.Major == 6 && os.Version.Minor >= 2))
                 {
-                    using (Diagnostics.Process hln_process = new Diagnostics.Process())
+                    using (Diagnostics.Process process = new Diagnostics.Process())
                     {
                         mylog.InfoFormat("W10 StopControlStation: user [{0}]", WindowsIdentity.GetCurrent().Name);
-                        hln_process.StartInfo.FileName = Path.Combine(BaseStationStorageLocations.T40InstallationFolder.FullName, "ProcessRunner.exe");
-                        mylog.InfoFormat("W10 StopControlStation: file name [{0}]", hln_process.StartInfo.FileName);
-                        hln_process.StartInfo.Arguments = buildServiceArguments("STOP_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName);
-                        hln_process.StartInfo.CreateNoWindow = true;
-                        hln_process.StartInfo.UseShellExecute = false;
-                        hln_process.StartInfo.RedirectStandardInput = true;
-                        hln_process.Start();
-                        hln_process.StandardInput.WriteLine(ImpersonationPassword);
-                        hln_process.StandardInput.Close();
+                        process.StartInfo.FileName = Path.Combine(BaseStationStorageLocations.T40InstallationFolder.FullName, "ProcessRunner.exe");
+                        mylog.InfoFormat("W10 StopControlStation: file name [{0}]", process.StartInfo.FileName);
+                        process.StartInfo.Arguments = buildServiceArguments("STOP_SERVICE", "SERVICE_NAME=SystemManager SERVICE_ADDRESS=" + this.controlStationPath, ImpersonationUserName);
+                        process.StartInfo.CreateNoWindow = true;
+                        process.StartInfo.UseShellExecute = false;
+                        process.StartInfo.RedirectStandardInput = true;
+                        process.Start();
+                        process.StandardInput.WriteLine(ImpersonationPassword);
+                        process.StandardInput.Close();
                         // As for start, the exit code of ProcessRunner is not checked here.
-                        hln_process.WaitForExit();
+                        process.WaitForExit();
                     }
                 }
                 else
@@ -528,7 +528,7 @@ namespace ControlStationManagement
                     using (new Impersonation(ImpersonationUserName, ImpersonationPassword))
                     {
                         mylog.InfoFormat("StopControlStation: user [{0}]",WindowsIdentity.GetCurrent().Name);
-                        this.systemManangerAgent.Stop(this.controlStationPath);
+                        this.systemManagerAgent.Stop(this.controlStationPath);
                     }
                 }
             }
@@ -805,7 +805,7 @@ namespace ControlStationManagement
                 // branch can match.
                 if (GetIrsType(controlStationPath) == IrsType.xpe)
                 {
-                    xmpPowerManagement.Shutdown();
+                    xpePowerManagement.Shutdown();
                 }
                 if (GetIrsType(controlStationPath) == IrsType.wes7)
                 {
@@ -821,7 +821,7 @@ namespace ControlStationManagement
                 StopControlStation();
                 if (GetIrsType(controlStationPath) == IrsType.xpe)
                 {
-                    xmpPowerManagement.Restart();
+                    xpePowerManagement.Restart();
                 }
                 if (GetIrsType(controlStationPath) == IrsType.wes7)
                 {
