@@ -66,11 +66,12 @@ namespace ControlStationManagement
         /// </summary>
         private IFileManager fileManager;
 
+        private IIPAddressManager iPAddressManager;
+        private ISystemInformationManager systemInformationManager;
+
         /// <summary>
         /// Log4net logger named after this class.
         /// </summary>
-        private IIPAddressManager iPAddressManager;
-        private ISystemInformationManager systemInformationManager;
         private readonly ILog mylog = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private DirectoryHelper directoryHelper;
@@ -834,13 +835,11 @@ namespace ControlStationManagement
         /// Returns nul when the stored path contains the default IP address, so shutdown and
         /// restart do nothing for a station still on the default address.
         /// </summary>
-        private IrsType GetIrsType(string ControlStationPath)
+        private IrsType GetIrsType(string controlStationPath)
         {
-            // This test uses the field controlStationPath, while the Wes7 query uses the
-            // parameter.
             if (!controlStationPath.Contains(IPAddressManager.DefaultIPAddress))
             {
-                if (systemInformationManager.IsWes7Station(ControlStationPath))
+                if (systemInformationManager.IsWes7Station(controlStationPath))
                 {
                     return IrsType.wes7;
                 }
