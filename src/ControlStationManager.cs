@@ -18,7 +18,6 @@ namespace ControlStationManagement
     using Quareto.T40.Ipc.Messages;
 
     using Diagnostics = System.Diagnostics;
-    using Untranslated = ControlStationManagement.Properties.Untranslated;
 
     using log4net;
     using System.Security.Principal;
@@ -743,16 +742,12 @@ namespace ControlStationManagement
         /// </returns>
         private bool ValidateSystemInformationFileExistence()
         {
-            bool result;
-
             // Impersonation is important here because of the authorisation 
             using (new Impersonation(ImpersonationUserName, ImpersonationPassword))
             {
                 // The file check must run as the station user because of the share permissions.
-                result = this.systemInformationManager.FileExists(this.controlStationPath);
+                return this.systemInformationManager.FileExists(this.controlStationPath);
             }
-
-            return result;
         }
 
         /// <summary>

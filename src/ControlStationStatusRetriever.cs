@@ -2,8 +2,6 @@ using System;
 
 using Quareto.T40.Common;
 
-using ControlStationManagement;
-
 namespace ControlStationManagement
 {
   /// <summary>

@@ -12,8 +12,6 @@ namespace ControlStationManagement
 
     using QuaretoClassLibrary.IO.Directory;
 
-    using Untranslated = ControlStationManagement.Properties.Untranslated;
-
     /// <summary>
     /// The event log manager.
     /// </summary>

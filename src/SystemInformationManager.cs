@@ -46,8 +46,7 @@ namespace ControlStationManagement
     {
       IsControlstationPathEmpty(controlStationPath);
 
-      var fileInfo = new FileInfo(GetFullFileName(controlStationPath));
-      return fileInfo.Exists;
+      return new FileInfo(GetFullFileName(controlStationPath)).Exists;
     }
 
     /// <summary>
@@ -89,9 +88,7 @@ namespace ControlStationManagement
       string build = versions[0].SelectSingleNode("Build").InnerText;
 
       // Constructing a new version based on the values retrieved
-      var sysVersion = new Version(string.Format("{0}.{1}.{2}.{3}", major, minor, build, revision));
-
-      return sysVersion;
+      return new Version(string.Format("{0}.{1}.{2}.{3}", major, minor, build, revision));
     }
 
     /// <summary>
