@@ -30,7 +30,7 @@ namespace ControlStationManagement
     {
       // Validating here makes a null or empty path fail with ControlStationManagementException
       // before any share path is built from it.
-      IsControlstationPathEmpty(controlStationPath);
+      ThrowIfControlStationPathIsEmpty(controlStationPath);
       return Path.Combine(
         ControlStationFileShares.RetrieveSharePath(controlStationPath, ShareType.SystemInformation),
         FileName);
@@ -44,7 +44,7 @@ namespace ControlStationManagement
     /// <exception cref="ControlStationManagementException">Thrown when the controlStationpath is null, string.Empty</exception>
     public bool FileExists(string controlStationPath)
     {
-      IsControlstationPathEmpty(controlStationPath);
+      ThrowIfControlStationPathIsEmpty(controlStationPath);
 
       return new FileInfo(GetFullFileName(controlStationPath)).Exists;
     }
@@ -114,7 +114,7 @@ namespace ControlStationManagement
     #endregion Public Members
 
     #region Private Implementation
-    private void IsControlstationPathEmpty(string controlStationPath)
+    private void ThrowIfControlStationPathIsEmpty(string controlStationPath)
     {
       if (string.IsNullOrEmpty(controlStationPath))
       {
