@@ -110,7 +110,7 @@ namespace ControlStationManagement
             }
 
             // Assume the validation is successfull
-            bool validationSuccessfull = true;
+            bool validationSuccessful = true;
 
             // check if the processnodetable file is present
             string processTableFileName = Path.Combine(
@@ -120,7 +120,7 @@ namespace ControlStationManagement
             // conflicts, not just the first.
             if (!RequiredFileExists(processTableFileName, conflicts))
             {
-                validationSuccessfull = false;
+                validationSuccessful = false;
             }
 
             // check if the system manager is present within the backup
@@ -129,10 +129,10 @@ namespace ControlStationManagement
 
             if (!RequiredFileExists(systemManagerFileName, conflicts))
             {
-                validationSuccessfull = false;
+                validationSuccessful = false;
             }
 
-            return validationSuccessfull;
+            return validationSuccessful;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace ControlStationManagement
         public static bool VersionValidation(string firstDirectory, string secondDirectory, StringBuilder conflicts)
         {
             // Assume the validation is correct
-            bool validationSuccesfull = true;
+            bool validationSuccessful = true;
 
             // Retrieve the files from both directories
             Dictionary<string, Version> firstFileList = GetFilesWithFileVersion(new DirectoryInfo(firstDirectory));
@@ -183,7 +183,7 @@ namespace ControlStationManagement
                             pair.Key);
 
                         conflicts.AppendLine(message);
-                        validationSuccesfull = false;
+                        validationSuccessful = false;
                     }
                 }
                 else
@@ -192,11 +192,11 @@ namespace ControlStationManagement
                     string message = string.Format(CultureInfo.CurrentCulture, Untranslated.FileNotFound, pair.Key, firstDirectory);
 
                     conflicts.AppendLine(message);
-                    validationSuccesfull = false;
+                    validationSuccessful = false;
                 }
             }
 
-            return validationSuccesfull;
+            return validationSuccessful;
         }
 
         /// <summary>
